@@ -10,7 +10,7 @@ public class DALSAREX_destroyThisTimed : MonoBehaviour
 
 	public DALSAREX_destroyThisTimed() => destroyTime = 5;
 
-	public virtual void OnStart() => meuPai = transform.parent;
+	public virtual void Start() => meuPai = transform.parent;
 	/// <summary>
 	/// The string must match Desligando exactly; renaming the method silently stops the object
 	/// being hidden.

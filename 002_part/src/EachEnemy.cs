@@ -161,8 +161,6 @@ public class EachEnemy : MonoBehaviour {
 		iTween.Stop(gameObject);
 		// quemMeMatou must not be null, or this throws after jaMorri is already set.
 		quemMeMatou.killCount++;
-		// Resources are also added in the Morte branch of RodarAnimacao, so each kill adds
-		// resourcesValue twice.
 		GameManager.Instance.ResourcesIncrease(resourcesValue);
 		GameManager.Instance.inimigosEmCena.Remove(this);
 		if(partDestruicao != null){
@@ -207,7 +205,6 @@ public class EachEnemy : MonoBehaviour {
 			
 			
 			case AnimacoesPossiveisInimigos.Morte:
-				GameManager.Instance.ResourcesIncrease(resourcesValue);
 				random = Random.Range(0, quantMortes);
 				
 				if(quantMortes != 0){

@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Drives the start as a player does: its scenes on the engine stand-in, its typed commands.
+static class Jogo
+{
+	public static string Prefs;
+
+	public static void Novo(string prefs = null)
+	{
+		Prefs = prefs ?? Path.GetTempFileName();
+		Program.Iniciar(Prefs, 1);
+	}
+
+	public static string Cmd(params string[] linhas) => string.Concat(linhas.Select(Program.Executar));
+
+	public static string Tela => Program.Executar("screen");
+
+	public static void Carregar(string cena)
+	{
+		Application.LoadLevel(cena);
+		Host.Frame();
+		Host.Frame();
+	}
+
+	// Story and hints passed: the match is on.
+	public static void Partida(string fase = "Level1")
+	{
+		Novo();
+		Carregar(fase);
+		Cmd("click Start", "wait 1", "click Next", "click Start", "wait 1");
+	}
+
+	public static Tower Construir(string torre, string ponto)
+	{
+		Cmd("click " + torre, "tap " + ponto, "wait 2.5");
+		return GameManager.Instance.torresEmCena.Last();
+	}
+
+	public static T Obj<T>(string nome) where T : Component => Host.Find(nome).GetComponent<T>();
+
+	public static T Campo<T>(object alvo, string nome) => (T)alvo.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(alvo);
+
+	public static int Recursos => GameManager.Instance.ResourcesAtuais();
+}
