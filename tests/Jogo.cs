@@ -11,10 +11,10 @@ static class Jogo
 {
 	public static string Prefs;
 
-	public static void Novo(string prefs = null)
+	public static void Novo(string prefs = null, int semente = 1)
 	{
 		Prefs = prefs ?? Path.GetTempFileName();
-		Program.Iniciar(Prefs, 1);
+		Program.Iniciar(Prefs, semente);
 	}
 
 	public static string Cmd(params string[] linhas) => string.Concat(linhas.Select(Program.Executar));
@@ -29,9 +29,9 @@ static class Jogo
 	}
 
 	// Story and hints passed: the match is on.
-	public static void Partida(string fase = "Level1")
+	public static void Partida(string fase = "Level1", int semente = 1)
 	{
-		Novo();
+		Novo(null, semente);
 		Carregar(fase);
 		Cmd("click Start", "wait 1", "click Next", "click Start", "wait 1");
 	}

@@ -80,6 +80,7 @@ public class Trabalhos
 		Assert.Contains("Label \"Score: 700\"", Tela);
 		Cmd("clickat 328 225");
 		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.False(LoadingScreenMobileDone.mostrarAnuncio);
 	}
 
 	[Fact]
@@ -229,7 +230,7 @@ public class Trabalhos
 	}
 
 	// Kills every enemy in the field until the match ends.
-	static void Vencer(Tower torre)
+	public static void Vencer(Tower torre)
 	{
 		for (int i = 0; i < 100 && !GameManager.Instance.jogoAcabou; i++)
 		{
