@@ -42,6 +42,17 @@ static class Jogo
 		return GameManager.Instance.torresEmCena.Last();
 	}
 
+	// Kills every enemy in the field until the match ends.
+	public static void Vencer(Tower torre)
+	{
+		for (int i = 0; i < 100 && !GameManager.Instance.jogoAcabou; i++)
+		{
+			foreach (var inimigo in GameManager.Instance.inimigosEmCena.ToList())
+				inimigo.Dano(1000, torre);
+			Cmd("wait 1");
+		}
+	}
+
 	public static T Obj<T>(string nome) where T : Component => Host.Find(nome).GetComponent<T>();
 
 	public static T Campo<T>(object alvo, string nome) => (T)alvo.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(alvo);

@@ -110,7 +110,7 @@ public class Regras
 		primeiro.Dano(1000, torre);
 		Cmd("wait 1");
 		Assert.False(GameManager.Instance.jogoAcabou);
-		Trabalhos.Vencer(torre);
+		Vencer(torre);
 		Assert.True(GameManager.Instance.jogoAcabou);
 		Assert.Equal(1, SaveLoadPP.Instance.maxLevel);
 	}

@@ -30,7 +30,8 @@ public class Trabalhos
 		Novo();
 		Carregar("Menu");
 		var tela = Tela;
-		foreach (var texto in new[] { "Label \"645th Resistance\"", "\"Start Game\"", "\"Options\"", "\"Credits\"", "\"Exit\"" })
+		Assert.Contains(GUI.record, d => d.kind == "Label" && d.rect.ToString() == "(0, 30, 800, 60)");
+		foreach (var texto in new[] { "\"Start Game\"", "\"Options\"", "\"Credits\"", "\"Exit\"" })
 			Assert.Contains(texto, tela);
 		Cmd("click Credits", "wait 1");
 		Assert.Contains("Studio.example", Tela);
@@ -227,17 +228,6 @@ public class Trabalhos
 		Assert.Contains("\"History\"", Tela);
 		Cmd("click Start", "wait 1", "click Next", "click Start", "wait 1", "click Pause", "wait 1", "click Menu");
 		Assert.Equal("Menu", Application.loadedLevelName);
-	}
-
-	// Kills every enemy in the field until the match ends.
-	public static void Vencer(Tower torre)
-	{
-		for (int i = 0; i < 100 && !GameManager.Instance.jogoAcabou; i++)
-		{
-			foreach (var inimigo in GameManager.Instance.inimigosEmCena.ToList())
-				inimigo.Dano(1000, torre);
-			Cmd("wait 1");
-		}
 	}
 
 	[Fact]
