@@ -24,7 +24,13 @@ public static class Program
 		Host.Reset(semente);
 		PlayerPrefs.file = arquivoPrefs;
 		Cenas.Registrar();
-		Application.LoadLevel("Colaboradores");
+		Carregar("Colaboradores");
+	}
+
+	// Loads a scene and runs its first frames, so that the screen shows it.
+	public static void Carregar(string cena)
+	{
+		Application.LoadLevel(cena);
 		Host.Frame();
 		Host.Frame();
 	}

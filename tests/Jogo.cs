@@ -21,12 +21,7 @@ static class Jogo
 
 	public static string Tela => Program.Executar("screen");
 
-	public static void Carregar(string cena)
-	{
-		Application.LoadLevel(cena);
-		Host.Frame();
-		Host.Frame();
-	}
+	public static void Carregar(string cena) => Program.Carregar(cena);
 
 	// Story and hints passed: the match is on.
 	public static void Partida(string fase = "Level1", int semente = 1)

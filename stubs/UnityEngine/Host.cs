@@ -84,12 +84,12 @@ namespace UnityEngine
 			RunRoutines();
 			GUI.record.Clear();
 			GUI.click = click;
-			foreach (var c in Behaviours())
+			Broadcast("OnGUI", m =>
 			{
 				GUI.enabled = true;
 				GUI.color = Color.white;
-				Call(c, "OnGUI", null);
-			}
+				return true;
+			});
 			GUI.click = click = null;
 			Input.buttonDown = false;
 			foreach (var d in destroys.Where(d => d.when <= scaled).ToList())
@@ -181,22 +181,14 @@ namespace UnityEngine
 			if (m.enabled) Call(m, "OnEnable", null);
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours() =>
-			objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled && m.awoken).ToList();
+		static void Starts() => Broadcast("Start", m => !m.started && (m.started = true));
 
-		static void Starts()
+		// Each behaviour is checked again just before its call, since an earlier call may have
+		// deactivated, disabled or destroyed it.
+		static void Broadcast(string message, Func<MonoBehaviour, bool> before = null)
 		{
-			foreach (var m in Behaviours().Where(m => !m.started))
-			{
-				m.started = true;
-				Call(m, "Start", null);
-			}
-		}
-
-		static void Broadcast(string message)
-		{
-			foreach (var m in Behaviours())
-				if (!m.Dead && m.enabled && m.gameObject.activeInHierarchy)
+			foreach (var m in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+				if (!m.Dead && m.enabled && m.awoken && m.gameObject.activeInHierarchy && (before == null || before(m)))
 					Call(m, message, null);
 		}
 
