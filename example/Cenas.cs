@@ -104,16 +104,18 @@ public static class Cenas
 		var missil = Objeto("Missil", prefabs, Vector3.zero);
 		missil.AddComponent<TorreAntiAereaMissilSeguir>();
 
+		// Balance: a cannon on Ponto2 and a missile launcher on Ponto3 hold the base through both
+		// waves; with nothing built a soldier breaks the cage and the base falls after it.
 		var objBase = Objeto("Base", null, new Vector3(0, 0, -6));
 		var baseJogador = objBase.AddComponent<Base>();
-		baseJogador.hp = 100;
+		baseJogador.hp = 150;
 		baseJogador.posTop = Objeto("TopoBase", objBase, new Vector3(0, 3, 0)).transform;
 		baseJogador.partDestruicao = explosaoBase;
 		Objeto("PlacaBase", objBase, new Vector3(0, 4, 0)).AddComponent<CameraFacingBillboard>();
 
 		var objJaula = Objeto("Jaula", null, new Vector3(7, 0, 2));
 		var jaula = objJaula.AddComponent<Prisoes>();
-		jaula.hp = 60;
+		jaula.hp = 40;
 		jaula.posTop = Objeto("TopoJaula", objJaula, new Vector3(0, 2.5f, 0)).transform;
 		jaula.partDestruicao = explosaoJaula;
 		jaula.somMorte = Som("jaulaDestruida");
@@ -137,9 +139,10 @@ public static class Cenas
 			var onda = Objeto("Onda" + o, null, new Vector3(0, 0, 40));
 			var inimigos = new[]
 			{
-				Inimigo(onda, "Soldado" + (2 * o - 1), false),
+				Inimigo(onda, "Soldado" + (3 * o - 2), false),
 				Inimigo(onda, "Drone" + o, true),
-				Inimigo(onda, "Soldado" + (2 * o), false),
+				Inimigo(onda, "Soldado" + (3 * o - 1), false),
+				Inimigo(onda, "Soldado" + (3 * o), false),
 			};
 			ondas.Add(new EachWave
 			{
@@ -242,7 +245,7 @@ public static class Cenas
 		inimigo.cadencia = 1;
 		inimigo.speed = aereo ? 2.5f : 2;
 		inimigo.velAnim = 1;
-		inimigo.delayNextMob = 1.5f;
+		inimigo.delayNextMob = 2;
 		inimigo.image = Textura("imagem" + nome);
 		inimigo.objAnimacao = Inativo(Objeto("Modelo" + nome, inimigo.gameObject, Vector3.zero));
 		Animacoes(inimigo.objAnimacao, ("walk0", 1), ("morte0", 1));

@@ -37,6 +37,21 @@ static class Jogo
 		return GameManager.Instance.torresEmCena.Last();
 	}
 
+	// Runs the match until it ends, won or lost.
+	public static void Jogar()
+	{
+		for (int i = 0; i < 120 && !GameManager.Instance.jogoAcabou; i++)
+			Cmd("wait 1");
+	}
+
+	// Builds the two attacking towers where they cover the paths, and plays the match out.
+	public static void Defender()
+	{
+		Construir("Cannon", "Ponto2");
+		Construir("Missile", "Ponto3");
+		Jogar();
+	}
+
 	// Kills every enemy in the field until the match ends.
 	public static void Vencer(Tower torre)
 	{

@@ -13,7 +13,7 @@ public class Regras
 		Partida();
 		GameManager.Instance.tempoRecomendado = 0;
 		GameManager.Instance.jaulas[0].Dano(1000);
-		Base.Instance.Dano(50);
+		Base.Instance.Dano(Base.Instance.hp / 2);
 		var torre = Construir("Cannon", "Ponto1");
 		int recursos = 0;
 		for (int i = 0; i < 5000 && !GameManager.Instance.jogoAcabou; i++)
@@ -23,7 +23,7 @@ public class Regras
 			recursos = Recursos;
 			Host.Frame();
 		}
-		int basePontos = 1000 * Base.Instance.currentHP / 100;
+		int basePontos = 1000 * Base.Instance.currentHP / Base.Instance.hp;
 		Cmd("wait 1");
 		Assert.Contains("\"Score: " + (recursos * 1.2f + basePontos).ToString("F0") + "\\n\t\tTime: 0\\n\t\tResources: " + (recursos * 1.2f).ToString("F0") +
 			"\\n\t\tBase: " + basePontos + "\\n\t\tCages: 0\"", Tela);
@@ -83,7 +83,7 @@ public class Regras
 		Partida();
 		var canhao = Construir("Cannon", "Ponto1");
 		canhao.levels[0].attackDistance = 0;
-		Cmd("wait 10");
+		Cmd("wait 9");
 		var inimigos = GameManager.Instance.inimigosEmCena.ToList();
 		Assert.Equal(3, inimigos.Count);
 		canhao.antiAerea = true;
@@ -100,13 +100,13 @@ public class Regras
 	{
 		Partida();
 		var torre = Construir("Cannon", "Ponto1");
-		Cmd("wait 10");
+		Cmd("wait 11");
 		foreach (var inimigo in GameManager.Instance.inimigosEmCena.ToList())
 			inimigo.Dano(1000, torre);
-		Cmd("wait 8");
+		Cmd("wait 9");
 		Assert.False(GameManager.Instance.jogoAcabou);
 		var primeiro = GameManager.Instance.inimigosEmCena.Single();
-		Assert.Equal("Soldado3", primeiro.name);
+		Assert.Equal("Soldado4", primeiro.name);
 		primeiro.Dano(1000, torre);
 		Cmd("wait 1");
 		Assert.False(GameManager.Instance.jogoAcabou);

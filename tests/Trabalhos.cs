@@ -158,6 +158,8 @@ public class Trabalhos
 		var lancador = Construir("Missile", "Ponto1");
 		Cmd("wait 8");
 		var tiro = Host.Find("CanhaoTiro1");
+		for (int i = 0; i < 100 && !tiro.activeSelf; i++)
+			Host.Frame();
 		Assert.True(tiro.activeSelf);
 		for (int i = 0; i < 100 && Host.Find("Missil(Clone)") == null; i++)
 			Host.Frame();
@@ -169,7 +171,7 @@ public class Trabalhos
 		Cmd("wait 0.5");
 		Assert.False(tiro.activeSelf);
 		Assert.Equal(canhao.transform, tiro.transform.parent);
-		Cmd("wait 6");
+		Cmd("wait 2");
 		Assert.True(canhao.killCount + lancador.killCount > 0);
 
 		var inimigo = GameManager.Instance.inimigosEmCena.First();
@@ -234,7 +236,7 @@ public class Trabalhos
 	public void Vitoria_salva_a_pontuacao_e_abre_a_proxima_fase()
 	{
 		Partida();
-		Vencer(Construir("Cannon", "Ponto1"));
+		Defender();
 		Cmd("wait 1");
 		var tela = Tela;
 		Assert.Contains("TextArea \"You Win!\"", tela);
@@ -248,7 +250,7 @@ public class Trabalhos
 
 		Carregar("Level12");
 		Cmd("click Start", "wait 1", "click Next", "click Start", "wait 1");
-		Vencer(Construir("Cannon", "Ponto1"));
+		Defender();
 		Cmd("wait 1");
 		Assert.Contains("\"Finish Game\"", Tela);
 		Assert.DoesNotContain("\"Next Level\"", Tela);
@@ -266,8 +268,7 @@ public class Trabalhos
 		Cmd("wait 2.6");
 		Assert.True(jaula.internos[0] == null);
 
-		for (int i = 0; i < 120 && !GameManager.Instance.jogoAcabou; i++)
-			Cmd("wait 1");
+		Jogar();
 		Assert.True(Base.Instance.currentHP <= 0);
 		Cmd("wait 1");
 		Assert.Contains("TextArea \"You Loose!\"", Tela);
