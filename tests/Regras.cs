@@ -143,6 +143,12 @@ public class Regras
 		Assert.Equal("(250, 20, 300, 150)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 300, 0), imagem, true, PosicoesRect.centralizadoHorizontal)));
 		Assert.Equal("(10, 150, 300, 150)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 300, 0), estilo, true, PosicoesRect.centralizadoVertical)));
 		Assert.Equal("(350, 20, 100, 50)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 0, 50), estilo, false, PosicoesRect.centralizadoHorizontal)));
+		Assert.Equal("(250, 150, 300, 150)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 300, 0), estilo, true, PosicoesRect.centralizadoHorizontalVertical)));
+		Assert.Equal("(250, 150, 300, 150)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 300, 0), imagem, true, PosicoesRect.centralizadoHorizontalVertical)));
+		Assert.Equal("(10, 200, 100, 50)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 0, 50), estilo, false, PosicoesRect.centralizadoVertical)));
+		Assert.Equal("(10, 200, 100, 50)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 0, 50), imagem, false, PosicoesRect.centralizadoVertical)));
+		Assert.Equal("(350, 200, 100, 50)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 0, 50), estilo, false, PosicoesRect.centralizadoHorizontalVertical)));
+		Assert.Equal("(350, 200, 100, 50)", R(Utils.RectTamanhoCorreto(new Rect(10, 20, 0, 50), imagem, false, PosicoesRect.centralizadoHorizontalVertical)));
 
 		Assert.Equal("(0, -75, 800, 600)", R(Utils.RectTelaInteiraProporcionalCortando(new Texture2D(1024, 768))));
 		Assert.Equal("(100, 0, 600, 450)", R(Utils.RectTelaInteiraProporcionalSemCortar(new Texture2D(1024, 768))));

@@ -74,6 +74,10 @@ public class Trabalhos
 		Cmd("click >>", "wait 1.2");
 		Assert.Equal(124, GUI.record.First(d => d.text == "Level 5").rect.x);
 		Cmd("click <<", "wait 1.2");
+		var menu = Obj<MenuInicial>("MenuInicial");
+		menu.fases = menu.fases.Take(6).ToArray();
+		Cmd("wait 0.1");
+		Assert.Contains("\">>\"", Tela);
 
 		SaveLoadPP.Instance.SalvandoLevel(0, 700);
 		Cmd("wait 0.1");
@@ -124,6 +128,12 @@ public class Trabalhos
 		Cmd("wait 0.5");
 		Assert.NotEqual(antes, drone.transform.position);
 		Assert.True(Base.Instance.currentHP < 100);
+
+		foreach (var inimigo in GameManager.Instance.inimigosEmCena.ToList())
+			inimigo.Dano(1000, GameManager.Instance.torresDisponivies[0]);
+		int vida = Base.Instance.currentHP;
+		Cmd("wait 1");
+		Assert.Equal(vida, Base.Instance.currentHP);
 	}
 
 	[Fact]
@@ -230,6 +240,12 @@ public class Trabalhos
 		Assert.Contains("\"History\"", Tela);
 		Cmd("click Start", "wait 1", "click Next", "click Start", "wait 1", "click Pause", "wait 1", "click Menu");
 		Assert.Equal("Menu", Application.loadedLevelName);
+
+		Partida();
+		Cmd("click Pause", "wait 1", "click Back");
+		Base.Instance.Dano(Base.Instance.hp);
+		Cmd("wait 1");
+		Assert.Contains("\"You Loose!\"", Tela);
 	}
 
 	[Fact]
@@ -272,7 +288,8 @@ public class Trabalhos
 		Assert.True(Base.Instance.currentHP <= 0);
 		Cmd("wait 1");
 		Assert.Contains("TextArea \"You Loose!\"", Tela);
-		Assert.NotNull(Host.Find("ExplosaoBase(Clone)"));
+		Base.Instance.Dano(1);
+		Assert.Single(Host.objects, g => g.name == "ExplosaoBase(Clone)");
 		Cmd("click Retry");
 		Assert.Equal("Level1", Application.loadedLevelName);
 	}
@@ -281,7 +298,8 @@ public class Trabalhos
 	public void Arrastar_o_chao_move_a_camera_dentro_dos_limites()
 	{
 		Partida();
-		Cmd("drag Chao 100 50");
+		Cmd("click Cannon", "drag Chao 100 50");
+		Assert.True(Host.Find("Ponto1").activeSelf);
 		var posicao = Camera.main.transform.position;
 		Assert.Equal(-1f, posicao.x, 2);
 		Assert.Equal(-16.5f, posicao.z, 2);
@@ -307,9 +325,9 @@ public class Trabalhos
 		Assert.Equal(quadro, faixa.mainTexture);
 		gif.InicioForcado(true);
 		Cmd("wait 0.1");
-		Assert.Equal("faixa1", faixa.mainTexture.name);
+		Assert.Equal("faixa0", faixa.mainTexture.name);
 		Cmd("wait 0.2");
-		Assert.Equal("faixa2", faixa.mainTexture.name);
+		Assert.Equal("faixa1", faixa.mainTexture.name);
 
 		Assert.StartsWith("idle", Obj<Animation>("ModeloPrisioneiro1").playing);
 		Assert.Equal(Host.Find("Tempestade").transform, Host.Find("Raio1").transform.parent);
@@ -354,5 +372,6 @@ public class Trabalhos
 		Assert.Equal("5s", Utils.SecondsToString(3725.25f, SimpleTimeFormat._00s));
 		Assert.Equal("10h 10m 10s", Utils.SecondsToString(36610f, SimpleTimeFormat._00h_00m_00s));
 		Assert.Equal("01m 10.25s", Utils.SecondsToString(70.25f, SimpleTimeFormat._00m_00ms));
+		Assert.Equal("00m 59.75s", Utils.SecondsToString(59.75f, SimpleTimeFormat._00m_00ms));
 	}
 }

@@ -47,13 +47,12 @@ public class Base : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// No guard after death, so every later hit at or below zero calls Destruir and PerdeuJogo
-	/// again.
+	/// Hits after death still lower HP, but Destruir and PerdeuJogo run only once.
 	/// </summary>
 	public void Dano(int ammount){
 		currentHP -= ammount;
 		
-		if(currentHP <= 0){
+		if(currentHP <= 0 && !morri){
 			Destruir();
 		}
 	}

@@ -158,6 +158,7 @@ public class EachEnemy : MonoBehaviour {
 			return;	
 		}
 		jaMorri = true;
+		horaDeAtacar = false;
 		iTween.Stop(gameObject);
 		// quemMeMatou must not be null, or this throws after jaMorri is already set.
 		quemMeMatou.killCount++;

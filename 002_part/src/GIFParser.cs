@@ -10,7 +10,7 @@ public class GIFParser : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		posImAt = 0;
+		posImAt = -1;
 		// Seconds per frame; 30 fps gives about 0.033 s. A rate of 0 would give an infinite
 		// interval.
 		velocidadeMudanca = 1/velocidadeQuadrosSegundo;
@@ -23,8 +23,8 @@ public class GIFParser : MonoBehaviour {
 	// Uma vez que chamo essa funcao ela mudo o textura da imagem
 	void MudandoFrame()
 	{
-		// Incrementing first means the first tick shows index 1, not 0; posImAt=0 therefore starts
-		// the display on the second image.
+		// Incrementing first means the first tick shows index posImAt+1, so a start from -1 shows
+		// the first image.
 		posImAt++;
 		if(posImAt > (imagens.Length - 1))
 		{
@@ -45,7 +45,7 @@ public class GIFParser : MonoBehaviour {
 		CancelInvoke("MudandoFrame");
 		if(iniciarDoZero)
 		{
-			posImAt = 0;
+			posImAt = -1;
 		}
 		InvokeRepeating("MudandoFrame",0,velocidadeMudanca);
 	}
@@ -56,7 +56,7 @@ public class GIFParser : MonoBehaviour {
 		CancelInvoke("MudandoFrame");
 		if(iniciarDoZero)
 		{
-			posImAt = 0;
+			posImAt = -1;
 		}
 		InvokeRepeating("MudandoFrame",0,velocidadeMudanca);
 	}

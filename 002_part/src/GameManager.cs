@@ -719,8 +719,8 @@ public class GameManager : MonoBehaviour
         waveAtual++;
 
         // The count check above uses EnemyWaves, while the spawned objects come from the waves
-        // array. When waves is shorter, the index is still advanced and only criouInimigosDaWave
-        // is set.
+        // array. When waves is shorter, the index is still advanced and nothing spawns, so the
+        // next wave, or the win check, follows.
         if (waveAtual <= waves.Length - 1)
         {
             LuzesFade[] myCompLuz = luzes.GetComponentsInChildren<LuzesFade>();
@@ -795,12 +795,11 @@ public class GameManager : MonoBehaviour
                 // places the next enemy in the following frame.
                 yield return new WaitForSeconds(inimigosAt[i].delayNextMob);
             }
-
-            estaCriandoWave = false;
         }
 
-        // Set even when the waves array had no entry for this wave, so the win check can still
-        // pass.
+        // Set even when the waves array had no entry for this wave, so the next wave can start
+        // and the win check can still pass.
+        estaCriandoWave = false;
         criouInimigosDaWave = true;
     }
 
@@ -866,10 +865,12 @@ public class GameManager : MonoBehaviour
         }
 
         // A fade is already running, so this request is dropped instead of starting a second tween
-        // that would fight over guiAlpha.
+        // that would fight over guiAlpha. The end of the match stops that fade and takes its place.
         if (!podeClicar)
         {
-            return;
+            if (!jogoAcabou)
+                return;
+            iTween.Stop(gameObject);
         }
 
         SoundManager.Botao();

@@ -14,6 +14,7 @@ public class LimitadorInferior : MonoBehaviour
 	private bool soltou;
 	private float tempoDecorrido;
 	private Vector2 posMouseInicio;
+	private Vector2 posMouseApertou;
 	private Vector2 posMouseFinal;
 	private Vector2 posMouseAtual;
 	private Vector3 posInicialCamera;
@@ -41,7 +42,7 @@ public class LimitadorInferior : MonoBehaviour
 			
 			// A press and release under half a pixel apart counts as a tap on empty ground, which
 			// cancels tower creation and unselects every tower.
-			if( Vector2.Distance(posMouseInicio, posMouseFinal) < 0.5f )
+			if( Vector2.Distance(posMouseApertou, posMouseFinal) < 0.5f )
 				UnselectEverything();
 		}
 	}
@@ -57,6 +58,7 @@ public class LimitadorInferior : MonoBehaviour
 			posMouseInicio = Input.GetTouch(0).position;
 		else
 			posMouseInicio = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		posMouseApertou = posMouseInicio;
 	}
 	
 	void OnMouseUp()
@@ -114,7 +116,7 @@ public class LimitadorInferior : MonoBehaviour
 		}
 		
 		// The start point moves every frame so each step pans only by the change since the last
-		// frame, not the whole drag.
+		// frame, not the whole drag; the tap check uses posMouseApertou, where the press began.
 		if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 			posMouseInicio = Input.GetTouch(0).position;
 		else

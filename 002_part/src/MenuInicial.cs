@@ -203,9 +203,8 @@ public class MenuInicial : MonoBehaviour {
 				MudandoFasesDireita();
 			}
 		}
-		// The page count uses integer division, so a last page with fewer than four levels cannot
-		// be reached with this button; 12 levels give pages 0 to 2.
-		if(posEsquerda < (fases.Length / 4 - 1))
+		// The last page is the one holding the last level, full or not; 12 levels give pages 0 to 2.
+		if(posEsquerda < ((fases.Length - 1) / 4))
 		{
 			if(GUI.Button(new Rect(Screen.width - Utils.W(85),Screen.height/2 - Utils.H(20),Utils.W(70),Utils.H(40)),">>", Utils.Instance.guiSkin.button) && podeClicarFase)
 			{

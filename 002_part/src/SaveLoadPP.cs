@@ -40,13 +40,13 @@ public class SaveLoadPP : MonoBehaviour {
 		// The singleton is set in Start, not Awake, so other scripts reading Instance from their
 		// own Awake or Start may find it null.
 		instance = this;
-		CarregandoPlayerPrefs();
-		// Data is loaded before the prefs are deleted, so a reset only takes effect in memory on
-		// the next run.
+		// The prefs are deleted before the data is loaded, so a reset clears memory too and the
+		// next save cannot write the old progress back.
 		if(resetPP)
 		{
 			PlayerPrefs.DeleteAll();
 		}
+		CarregandoPlayerPrefs();
 		if(unlockLevels)
 		{
 			maxLevel = 12;

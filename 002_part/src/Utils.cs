@@ -60,10 +60,9 @@ public class Utils : MonoBehaviour {
 		string segfinal = string.Empty;
 		string msfinal = string.Empty;
 		
-		// Convert.ToInt32 rounds to the nearest whole number rather than truncating, so minimo,
-		// the remaining fraction, lies between -0.5 and 0.5. For example, 59.6 gives seg 60 and
-		// minimo -0.4.
-		seg = Convert.ToInt32 (time);
+		// The cast truncates to the whole seconds, so minimo, the remaining fraction, lies between
+		// 0 and 1. For example, 59.6 gives seg 59 and minimo 0.6.
+		seg = (int)time;
 		minimo = (time - seg);
 		hor = seg / 3600;
 		mini = (seg % 3600) / 60;
@@ -196,7 +195,7 @@ public class Utils : MonoBehaviour {
 				break;
 			case PosicoesRect.centralizadoHorizontalVertical:
 				heightfinal = heightTexture * rectOriginal.width/widthTexture;
-				RectFinal = new Rect ((Screen.width/2)-(rectOriginal.x/2), (Screen.height/2)-(heightfinal/2), rectOriginal.width, heightfinal);
+				RectFinal = new Rect ((Screen.width/2)-(rectOriginal.width/2), (Screen.height/2)-(heightfinal/2), rectOriginal.width, heightfinal);
 				break;
 			}
 			
@@ -211,11 +210,11 @@ public class Utils : MonoBehaviour {
 				break;
 			case PosicoesRect.centralizadoVertical:
 				widthFinal = widthTexture * rectOriginal.height/heightTexture;
-				RectFinal = new Rect (rectOriginal.x, (Screen.height/2)-(rectOriginal.y/2), widthFinal, rectOriginal.height);
+				RectFinal = new Rect (rectOriginal.x, (Screen.height/2)-(rectOriginal.height/2), widthFinal, rectOriginal.height);
 				break;
 			case PosicoesRect.centralizadoHorizontalVertical:
 				widthFinal = widthTexture * rectOriginal.height/heightTexture;
-				RectFinal = new Rect ((Screen.width/2)-(widthFinal/2), (Screen.height/2)-(rectOriginal.y/2), widthFinal, rectOriginal.height);
+				RectFinal = new Rect ((Screen.width/2)-(widthFinal/2), (Screen.height/2)-(rectOriginal.height/2), widthFinal, rectOriginal.height);
 				break;
 			}
 			
@@ -279,7 +278,7 @@ public class Utils : MonoBehaviour {
 				break;
 			case PosicoesRect.centralizadoHorizontalVertical:
 				heightfinal = heightTexture * rectOriginal.width/widthTexture;
-				RectFinal = new Rect ((Screen.width/2)-(rectOriginal.x/2), (Screen.height/2)-(heightfinal/2), rectOriginal.width, heightfinal);
+				RectFinal = new Rect ((Screen.width/2)-(rectOriginal.width/2), (Screen.height/2)-(heightfinal/2), rectOriginal.width, heightfinal);
 				break;
 			}
 			
@@ -292,11 +291,11 @@ public class Utils : MonoBehaviour {
 				break;
 			case PosicoesRect.centralizadoVertical:
 				widthFinal = widthTexture * rectOriginal.height/heightTexture;
-				RectFinal = new Rect (rectOriginal.x, (Screen.height/2)-(rectOriginal.y/2), widthFinal, rectOriginal.height);
+				RectFinal = new Rect (rectOriginal.x, (Screen.height/2)-(rectOriginal.height/2), widthFinal, rectOriginal.height);
 				break;
 			case PosicoesRect.centralizadoHorizontalVertical:
 				widthFinal = widthTexture * rectOriginal.height/heightTexture;
-				RectFinal = new Rect ((Screen.width/2)-(widthFinal/2), (Screen.height/2)-(rectOriginal.y/2), widthFinal, rectOriginal.height);
+				RectFinal = new Rect ((Screen.width/2)-(widthFinal/2), (Screen.height/2)-(rectOriginal.height/2), widthFinal, rectOriginal.height);
 				break;
 			}
 			
