@@ -655,13 +655,13 @@ public class GameManager : MonoBehaviour
         pontResources = resources * 1.2f;
 
         // Cast to float so a partly damaged base does not fall to 0 through integer division.
-        pontBaseFinal = pontBase * ((float)Base.Instance.currentHP / (float)Base.Instance.hp);
+        pontBaseFinal = pontBase * ((float)Base.Instance.currentHP / Base.Instance.hp);
 
         pontJaulas = 0;
 
         for (int i = 0; i < jaulas.Length; i++)
         {
-            pontJaulas += pontPris * ((float)jaulas[i].currentHP / (float)jaulas[i].hp);
+            pontJaulas += pontPris * ((float)jaulas[i].currentHP / jaulas[i].hp);
         }
 
         //--

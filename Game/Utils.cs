@@ -313,10 +313,10 @@ public class Utils : MonoBehaviour {
 		// Letterboxes the image: the whole image stays visible and the rest of the screen is left
 		// as side or top margins. On a 1920x1080 screen, a 1024x768 image gets height 1080 and
 		// width 1440, placed at x 240.
-		float aspectRatio = (float)(Screen.width)/(float)(Screen.height);
+		float aspectRatio = (float)Screen.width/Screen.height;
 		float imgAspectRatio = 0f;
 		if(imagem!=null){
-			imgAspectRatio = (float)imagem.width / (float)imagem.height;
+			imgAspectRatio = (float)imagem.width / imagem.height;
 		}
 		
 		Rect resultado = new Rect(0,0,0,0);
@@ -333,36 +333,36 @@ public class Utils : MonoBehaviour {
 					// width; otherwise it is fitted to the height.
 					if(aspectRatio < imgAspectRatio){
 						w = Screen.width;
-						h = w * ((float)imagem.height / (float)imagem.width);
+						h = w * ((float)imagem.height / imagem.width);
 						resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 					}else{
 						h = Screen.height;
-						w = h * ((float)imagem.width / (float)imagem.height);
+						w = h * ((float)imagem.width / imagem.height);
 						resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 					}
 					
 				}else{
 					h = Screen.height;
-					w = h * ((float)imagem.width / (float)imagem.height);
+					w = h * ((float)imagem.width / imagem.height);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}
 			} else {
 				if(aspectRatio < 1){//mobile screen
 					w = Screen.width;
-					h = w * ((float)imagem.height / (float)imagem.width);
+					h = w * ((float)imagem.height / imagem.width);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}else if(aspectRatio > imgAspectRatio){//desktop screen wide
 					h = Screen.height;
-					w = h * ((float)imagem.width / (float)imagem.height);
+					w = h * ((float)imagem.width / imagem.height);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}else{
 					w = Screen.width;
-					h = w * ((float)imagem.height / (float)imagem.width);
+					h = w * ((float)imagem.height / imagem.width);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}
 			}
 		}else{
-			resultado = new Rect(0,0,(float)(Screen.width), (float)(Screen.height));
+			resultado = new Rect(0,0,Screen.width, Screen.height);
 		}
 		return resultado;
 	}
@@ -375,10 +375,10 @@ public class Utils : MonoBehaviour {
 		// Fills the screen and lets the overflow fall outside it. On a 1920x1080 screen, a
 		// 1024x768 image gets width 1920 and height 1440, placed at y -180, so 180 pixels are cut
 		// off at the top and at the bottom.
-		float aspectRatio = (float)(Screen.width)/(float)(Screen.height);
+		float aspectRatio = (float)Screen.width/Screen.height;
 		float imgAspectRatio = 0f;
 		if(imagem!=null){
-			imgAspectRatio = (float)imagem.width / (float)imagem.height;
+			imgAspectRatio = (float)imagem.width / imagem.height;
 		}
 		
 		// Cases that no branch below assigns return this zero-sized rect.
@@ -391,7 +391,7 @@ public class Utils : MonoBehaviour {
 				if(aspectRatio < 1){//mobile screen
 					if(aspectRatio < imgAspectRatio){
 						h = Screen.height;
-						w = h * ((float)imagem.width / (float)imagem.height);
+						w = h * ((float)imagem.width / imagem.height);
 						resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 					}else{
 						
@@ -399,7 +399,7 @@ public class Utils : MonoBehaviour {
 					
 				}else{
 					w = Screen.width;
-					h = w * ((float)imagem.height / (float)imagem.width);
+					h = w * ((float)imagem.height / imagem.width);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}
 			} else {
@@ -407,21 +407,21 @@ public class Utils : MonoBehaviour {
 					
 				}else if(aspectRatio > imgAspectRatio){//desktop screen wide
 					w = Screen.width;
-					h = w * ((float)imagem.height / (float)imagem.width);
+					h = w * ((float)imagem.height / imagem.width);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}else{
 					h = Screen.height;
-					w = h * ((float)imagem.width / (float)imagem.height);
+					w = h * ((float)imagem.width / imagem.height);
 					resultado = new Rect((Screen.width/2)-(w/2), (Screen.height/2)-(h/2), w, h);
 				}
 			}
 		}else{
-			resultado = new Rect(0,0,(float)(Screen.width), (float)(Screen.height));
+			resultado = new Rect(0,0,Screen.width, Screen.height);
 		}
 		return resultado;
 	}
 	public static Texture2D ImagemMelhorProporcaoTelaInteira(Texture2D[] imagens, bool paisagem){
-		float aspectRatio = (float)(Screen.width)/(float)(Screen.height);
+		float aspectRatio = (float)Screen.width/Screen.height;
 		// The starting value of 100 means that any image whose ratio differs from the screen's by
 		// 100 or more is never chosen, and index 0 is returned instead.
 		float minDifferenceBetweenScreenAndImg = 100f;// use to find the bigger or smaller image based on the difference between proportions, used images and screen
@@ -430,9 +430,9 @@ public class Utils : MonoBehaviour {
 		//select the most proporcional image available
 		for (int i = 0; i < imagens.Length; i++) {
 			// The comparison is strict, so when two images tie, the earlier one in the array wins.
-			if(Mathf.Abs((float)imagens[i].width/(float)imagens[i].height - aspectRatio)<minDifferenceBetweenScreenAndImg){
+			if(Mathf.Abs((float)imagens[i].width/imagens[i].height - aspectRatio)<minDifferenceBetweenScreenAndImg){
 				imageToUse = i;
-				minDifferenceBetweenScreenAndImg = Mathf.Abs((float)imagens[i].width/(float)imagens[i].height - aspectRatio);
+				minDifferenceBetweenScreenAndImg = Mathf.Abs((float)imagens[i].width/imagens[i].height - aspectRatio);
 			}
 		}
 		
