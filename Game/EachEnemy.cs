@@ -226,9 +226,7 @@ public class EachEnemy : MonoBehaviour {
 	/// Child effects get switched off and returned to their parents before the enemy is destroyed.
 	/// </summary>
 	void DestruirObjeto (){
-		DesligandoAnimacao[] desAnimAcabado;
-		desAnimAcabado = GetComponentsInChildren<DesligandoAnimacao>();
-		foreach (DesligandoAnimacao item in desAnimAcabado) {
+		foreach (DesligandoAnimacao item in GetComponentsInChildren<DesligandoAnimacao>()) {
 			item.Desligando();
 		}
 		Destroy(gameObject);	

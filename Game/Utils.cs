@@ -125,13 +125,11 @@ public class Utils : MonoBehaviour {
 	/// 800 and a 1600-pixel-wide screen, W(100) gives 200.
 	/// </summary>
 	public static float W (float width) {
-		float valorW = width * Screen.width / widthT;
-		return valorW;
+		return width * Screen.width / widthT;
 	}
 	
 	public static float H (float height) {
-		float valorH = height * Screen.height / heightT;
-		return valorH;
+		return height * Screen.height / heightT;
 	}
 	
 	/// <summary>
@@ -147,20 +145,16 @@ public class Utils : MonoBehaviour {
 		float widthTexture = estiloUtilizado.normal.background.width;
 		float heightTexture = estiloUtilizado.normal.background.height;
 		
-		Rect RectFinal = new Rect(0,0,0,0);
-		
 		if(forceWidth){
 			// Keeps the texture's proportions at the given width. A 200x100 texture at width 300
 			// gets height 150.
 			float heightfinal = heightTexture * rectOriginal.width/widthTexture;
-			RectFinal = new Rect (rectOriginal.x, rectOriginal.y, rectOriginal.width, heightfinal);
-			return RectFinal;
+			return new Rect (rectOriginal.x, rectOriginal.y, rectOriginal.width, heightfinal);
 		} else {
 			// Keeps the texture's proportions at the given height. A 200x100 texture at height 50
 			// gets width 100.
 			float widthFinal = widthTexture * rectOriginal.height/heightTexture;
-			RectFinal = new Rect (rectOriginal.x, rectOriginal.y, widthFinal, rectOriginal.height);
-			return RectFinal;
+			return new Rect (rectOriginal.x, rectOriginal.y, widthFinal, rectOriginal.height);
 		}
 		
 	}
@@ -234,16 +228,12 @@ public class Utils : MonoBehaviour {
 		float widthTexture = imagem.width;
 		float heightTexture = imagem.height;
 		
-		Rect RectFinal = new Rect(0,0,0,0);
-		
 		if(forceWidth){
 			float heightfinal = heightTexture * rectOriginal.width/widthTexture;
-			RectFinal = new Rect (rectOriginal.x, rectOriginal.y, rectOriginal.width, heightfinal);
-			return RectFinal;
+			return new Rect (rectOriginal.x, rectOriginal.y, rectOriginal.width, heightfinal);
 		} else {
 			float widthFinal = widthTexture * rectOriginal.height/heightTexture;
-			RectFinal = new Rect (rectOriginal.x, rectOriginal.y, widthFinal, rectOriginal.height);
-			return RectFinal;
+			return new Rect (rectOriginal.x, rectOriginal.y, widthFinal, rectOriginal.height);
 		}
 		
 	}
