@@ -431,9 +431,6 @@ public class Utils : MonoBehaviour {
 	}
 }
 
-internal class UtilsMarker {
-}
-
 public enum PosicoesRect{
 	centralizadoHorizontal,
 	centralizadoVertical,
