@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Jogo;
 
-// The rules that the jobs rest on.
+// The game rules that its features rest on.
 public class Regras
 {
 	[Fact]

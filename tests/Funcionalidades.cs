@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using static Jogo;
 
-// One short test for each job of the program, driven through the start.
-public class Trabalhos
+// One short test for each feature of the game, driven through the start.
+public class Funcionalidades
 {
 	static float[] Alfas() => Host.objects.Select(g => g.GetComponent<GUITexture>()).Where(t => t != null).Select(t => t.color.a).ToArray();
 
